@@ -133,11 +133,11 @@ namespace AFTest
                     // rectangle overlaps the player.
                     if(userect.IsColliding(mm))
                     {
-                        // ReleaseUser already stops dt; the loop still finishes the remaining
-                        // rectangles in this tick.
+                        // ReleaseUser already stops dt; the tick ends at the first hit.
                         ReleaseUser(user);
                         dt.Stop();
                         textBlock1.Text = "You were hit by : " + mm.GetName;
+                        break;
                     }
 
                 }
@@ -259,6 +259,7 @@ namespace AFTest
         internal double WBottom = 0;
         internal double _vx = 1.5;
         internal double _vy = -1;
+        private static Random rnd = new Random();
 
         internal MyRectangle(Rectangle r)
         {
@@ -267,9 +268,7 @@ namespace AFTest
             // horizontal speed.
             x = Canvas.GetTop(_r);
             y = Canvas.GetLeft(_r);
-            // Seeding from the current millisecond can give rectangles built in the same
-            // millisecond identical speeds.
-            Random rnd = new Random(DateTime.Now.Millisecond);
+            // All rectangles share one Random, so each gets its own speeds.
             // Starting speeds come out as _vx in 2.5 to 3.5 and _vy in 0 to 1.
             _vx = _vx + 1 + rnd.NextDouble();
             _vy = _vy + 1 + rnd.NextDouble();
@@ -277,10 +276,9 @@ namespace AFTest
 
         internal void ChangeLevel(double val)
         {
-            // Adding to a negative speed slows it, so the level step only speeds up rectangles
-            // currently moving down or right.
-            _vx = _vx + val;
-            _vy = _vy + val;
+            // The step is added to each speed's magnitude, keeping its direction.
+            _vx = _vx < 0 ? _vx - val : _vx + val;
+            _vy = _vy < 0 ? _vy - val : _vy + val;
         }
         internal double Left
         {

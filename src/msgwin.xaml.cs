@@ -18,8 +18,7 @@ namespace AFTest
         void msgwin_Loaded(object sender, RoutedEventArgs e)
         {
             lastedhow.Text = "You lasted " + secs + " seconds.";
-            // A score of 0 matches no band, so only the time line and the refresh hint are shown.
-            if (secs > 0 && secs < 5) lastedhow.Text += "\n\nYour rank : " + "Low " + "\n\nYou need to do a lot of work on this.";
+            if (secs >= 0 && secs < 5) lastedhow.Text += "\n\nYour rank : " + "Low " + "\n\nYou need to do a lot of work on this.";
             if (secs >= 5 && secs < 10) lastedhow.Text += "\n\nYour rank : " + "Average" + "\n\nNot bad at all for a starter.";
             if (secs >= 10 && secs < 15) lastedhow.Text += "\n\nYour rank : " + "Good" + "\n\nNice work there.Now try and beat 30 seconds";
             if (secs >= 15 && secs < 30) lastedhow.Text += "\n\nYour rank : " + "Excellant" + "\n\nReally good. You've got some skills.";
