@@ -44,11 +44,12 @@ namespace Silverlight
             Action[] actions = Queue.ToArray();
             Queue.Clear();
             foreach (Action a in actions) Guard(a);
+            DateTime now = DateTime.Now;
             foreach (DispatcherTimer t in Timers.ToArray())
             {
-                if (Timers.Contains(t) && DateTime.Now >= t.due)
+                if (Timers.Contains(t) && now >= t.due)
                 {
-                    t.due = DateTime.Now + t.Interval;
+                    t.due = now + t.Interval;
                     Guard(t.RaiseTick);
                 }
             }
