@@ -187,7 +187,7 @@ namespace AFTest
         #region Left Mouse up to give-up_Object
         private void user_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            ReleaseUser(sender);
+            if (!isgameover) ReleaseUser(sender);
         }
         #endregion
         /// <summary>

@@ -75,6 +75,9 @@ public class GameTests
         Host.Input("move 75 225");
         for (int i = 0; i < 300 && !Host.Screen().Contains("[dialog]"); i++) Host.Frame();
         Assert.Matches(@"You were hit by : rect\d\n\[dialog\]\nYou lasted \d+ seconds\.", Host.Screen());
+        Host.Input("click OKButton");
+        Host.Input("up 75 225");
+        Assert.DoesNotContain("[dialog]", Host.Screen());
     }
 
     [Fact]
