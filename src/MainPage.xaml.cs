@@ -230,7 +230,7 @@ namespace AFTest
 
                 // The wall test runs after the move is applied, so the round ends on the first
                 // position outside the bounds.
-                if(userect.IsUSerColliding())
+                if(userect.IsUserColliding())
                 {
                     ReleaseUser(user); 
                     textBlock1.Text = "You Hit a wall !";
@@ -334,7 +334,7 @@ namespace AFTest
         /// <summary>
         /// True as soon as any edge passes its bound; touching a bound exactly does not count.
         /// </summary>
-        internal bool IsUSerColliding()
+        internal bool IsUserColliding()
         {
             if (Top < WTop)
             {

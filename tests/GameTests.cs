@@ -149,9 +149,9 @@ public class GameTests
         Canvas.SetLeft(shape, 420);
         Canvas.SetTop(shape, 50);
         MyRectangle r = new MyRectangle(shape) { WTop = 50, WLeft = 50, WRight = 460, WBottom = 450, _vx = 2, _vy = 3 };
-        Assert.False(r.IsUSerColliding()); // on the bound exactly is inside
+        Assert.False(r.IsUserColliding()); // on the bound exactly is inside
         r.Move();
-        Assert.True(r.IsUSerColliding());
+        Assert.True(r.IsUserColliding());
         r.Move(); // past the right bound: turns left
         Assert.Equal(-3, r._vy);
         Rectangle other = new Rectangle { Width = 10, Height = 10 };
