@@ -251,34 +251,32 @@ namespace AFTest
     /// </summary>
     class MyRectangle : MainPage
     {
-        internal double x, y;
+        internal double y, x;
         private Rectangle _r = new Rectangle();
         internal double WTop = 0;
         internal double WRight = 0;
         internal double WLeft = 0;
         internal double WBottom = 0;
-        internal double _vx = 1.5;
-        internal double _vy = -1;
+        internal double _vy = 1.5;
+        internal double _vx = -1;
         private static Random rnd = new Random();
 
         internal MyRectangle(Rectangle r)
         {
             _r = r;
-            // x holds the top coordinate and y holds the left, so _vx is vertical speed and _vy is
-            // horizontal speed.
-            x = Canvas.GetTop(_r);
-            y = Canvas.GetLeft(_r);
+            y = Canvas.GetTop(_r);
+            x = Canvas.GetLeft(_r);
             // All rectangles share one Random, so each gets its own speeds.
-            // Starting speeds come out as _vx in 2.5 to 3.5 and _vy in 0 to 1.
-            _vx = _vx + 1 + rnd.NextDouble();
+            // Starting speeds come out as _vy in 2.5 to 3.5 and _vx in 0 to 1.
             _vy = _vy + 1 + rnd.NextDouble();
+            _vx = _vx + 1 + rnd.NextDouble();
         }
 
         internal void ChangeLevel(double val)
         {
             // The step is added to each speed's magnitude, keeping its direction.
-            _vx = _vx < 0 ? _vx - val : _vx + val;
             _vy = _vy < 0 ? _vy - val : _vy + val;
+            _vx = _vx < 0 ? _vx - val : _vx + val;
         }
         internal double Left
         {
@@ -308,25 +306,25 @@ namespace AFTest
             // each tick until it comes back inside.
             if (Top < WTop)
             {
-                _vx = -_vx;
+                _vy = -_vy;
             }
             if (Bottom > WBottom)
             {
-                _vx = -_vx;
+                _vy = -_vy;
             }
             if (Left < WLeft)
             {
-                _vy = -_vy;
+                _vx = -_vx;
             }
             if (Right > WRight)
             {
-                _vy = -_vy;
+                _vx = -_vx;
             }
-            x = x + _vx;
             y = y + _vy;
+            x = x + _vx;
 
-            Canvas.SetTop(_r, x);
-            Canvas.SetLeft(_r, y);
+            Canvas.SetTop(_r, y);
+            Canvas.SetLeft(_r, x);
         }
         #endregion
 

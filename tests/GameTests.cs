@@ -136,10 +136,10 @@ public class GameTests
     [Fact]
     public void SpeedUpGrowsEachSpeedKeepingItsDirection()
     {
-        MyRectangle r = new MyRectangle(new Rectangle()) { _vx = -3, _vy = 2 };
+        MyRectangle r = new MyRectangle(new Rectangle()) { _vy = -3, _vx = 2 };
         r.ChangeLevel(1.5);
-        Assert.Equal(-4.5, r._vx);
-        Assert.Equal(3.5, r._vy);
+        Assert.Equal(-4.5, r._vy);
+        Assert.Equal(3.5, r._vx);
     }
 
     [Fact]
@@ -148,12 +148,12 @@ public class GameTests
         Rectangle shape = new Rectangle { Width = 40, Height = 40 };
         Canvas.SetLeft(shape, 420);
         Canvas.SetTop(shape, 50);
-        MyRectangle r = new MyRectangle(shape) { WTop = 50, WLeft = 50, WRight = 460, WBottom = 450, _vx = 2, _vy = 3 };
+        MyRectangle r = new MyRectangle(shape) { WTop = 50, WLeft = 50, WRight = 460, WBottom = 450, _vy = 2, _vx = 3 };
         Assert.False(r.IsUserColliding()); // on the bound exactly is inside
         r.Move();
         Assert.True(r.IsUserColliding());
         r.Move(); // past the right bound: turns left
-        Assert.Equal(-3, r._vy);
+        Assert.Equal(-3, r._vx);
         Rectangle other = new Rectangle { Width = 10, Height = 10 };
         Canvas.SetLeft(other, Canvas.GetLeft(shape) + 40);
         Canvas.SetTop(other, Canvas.GetTop(shape) + 40);
