@@ -33,8 +33,8 @@ namespace AFTest
         private DateTime dtfrom = new DateTime();
         private DateTime dtto = new DateTime();
         private int sec_cnt = 0;
-        private int OTHeight = 450;
-        private int OTWidth = 450;
+        private int FieldHeight = 450;
+        private int FieldWidth = 450;
         private bool isgrabbed = false;
         #endregion
 
@@ -85,20 +85,20 @@ namespace AFTest
             dt.Start();
 
             my1 = new MyRectangle(rect1);
-            my1.WRight = OTWidth;
-            my1.WBottom = OTHeight;
+            my1.WRight = FieldWidth;
+            my1.WBottom = FieldHeight;
 
             my2 = new MyRectangle(rect2);
-            my2.WRight = OTWidth;
-            my2.WBottom = OTHeight;
+            my2.WRight = FieldWidth;
+            my2.WBottom = FieldHeight;
 
             my3 = new MyRectangle(rect3);
-            my3.WRight = OTWidth;
-            my3.WBottom = OTHeight;
+            my3.WRight = FieldWidth;
+            my3.WBottom = FieldHeight;
 
             my4 = new MyRectangle(rect4);
-            my4.WRight = OTWidth;
-            my4.WBottom = OTHeight;
+            my4.WRight = FieldWidth;
+            my4.WBottom = FieldHeight;
 
             // The player's bounds are offset 50 from the top-left, and right and bottom are that
             // offset plus the LayoutRoot size, for example 50 + 450 = 500 if LayoutRoot is 450
