@@ -26,10 +26,11 @@ namespace AFTest
         private MyRectangle my4 = null;
         private MyRectangle userect = null;
         /// <summary>
-        /// dt drives movement and collision checks; dtop counts elapsed seconds for the speed-ups.
+        /// moveTimer drives movement and collision checks; secondTimer counts elapsed seconds for the
+        /// speed-ups.
         /// </summary>
-        private DispatcherTimer dt = new DispatcherTimer();
-        private DispatcherTimer dtop = new DispatcherTimer();
+        private DispatcherTimer moveTimer = new DispatcherTimer();
+        private DispatcherTimer secondTimer = new DispatcherTimer();
         private DateTime dtfrom = new DateTime();
         private DateTime dtto = new DateTime();
         private int sec_cnt = 0;
@@ -59,16 +60,16 @@ namespace AFTest
             user.MouseMove += new MouseEventHandler(user_MouseMove);
 
             // One tick per second; sec_cnt therefore approximates seconds survived.
-            dtop.Tick+=new EventHandler(dtop_Tick);
-            dtop.Interval = new TimeSpan(0, 0, 0, 1);
+            secondTimer.Tick+=new EventHandler(secondTimer_Tick);
+            secondTimer.Interval = new TimeSpan(0, 0, 0, 1);
 
-            // dt was already started in InitializeRects, so this Start call leaves it running.
+            // moveTimer was already started in InitializeRects, so this Start call leaves it running.
             isstart = true;
-            dt.Start();
+            moveTimer.Start();
 
             // Start time for the score; ReleaseUser subtracts it from the end time.
             dtfrom=DateTime.Now;
-            dtop.Start();
+            secondTimer.Start();
 
         }
         #endregion
@@ -78,11 +79,11 @@ namespace AFTest
         private void InitializeRects()
         {
 
-            // A zero interval makes dt tick as often as the dispatcher allows, so the rectangles'
-            // speed depends on the frame rate, not wall time.
-            dt.Interval = new TimeSpan(0, 0, 0);
-            dt.Tick+=new EventHandler(dt_Tick);
-            dt.Start();
+            // A zero interval makes moveTimer tick as often as the dispatcher allows, so the
+            // rectangles' speed depends on the frame rate, not wall time.
+            moveTimer.Interval = new TimeSpan(0, 0, 0);
+            moveTimer.Tick+=new EventHandler(moveTimer_Tick);
+            moveTimer.Start();
 
             my1 = new MyRectangle(rect1);
             my1.WRight = FieldWidth;
@@ -121,7 +122,7 @@ namespace AFTest
 
 
         #region Stars Tick and Collision Logic
-        private void dt_Tick(object sender, EventArgs e)
+        private void moveTimer_Tick(object sender, EventArgs e)
         {
             if (isstart)
             {
@@ -133,9 +134,9 @@ namespace AFTest
                     // rectangle overlaps the player.
                     if(userect.IsColliding(mm))
                     {
-                        // ReleaseUser already stops dt; the tick ends at the first hit.
+                        // ReleaseUser already stops moveTimer; the tick ends at the first hit.
                         ReleaseUser(user);
-                        dt.Stop();
+                        moveTimer.Stop();
                         textBlock1.Text = "You were hit by : " + mm.GetName;
                         break;
                     }
@@ -146,7 +147,7 @@ namespace AFTest
 
 
         #region Increase Speed every 15 secs
-        private void dtop_Tick(object sender, EventArgs e)
+        private void secondTimer_Tick(object sender, EventArgs e)
         {
             if (!isgameover)
             {
@@ -202,8 +203,8 @@ namespace AFTest
             rect.ReleaseMouseCapture();
             mouseVerticalPosition = -1;
             mouseHorizontalPosition = -1;
-            dtop.Stop();
-            dt.Stop();
+            secondTimer.Stop();
+            moveTimer.Stop();
 
             dtto = DateTime.Now;
 
